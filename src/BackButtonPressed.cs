@@ -1,0 +1,15 @@
+using strange.extensions.command.impl;
+using UnityEngine;
+
+public class BackButtonPressed : EventCommand
+{
+	[Inject]
+	public UIState uiState { get; set; }
+
+	public override void Execute ()
+	{
+		Debug.Log("[BackButtonPressed] Invoking back button action");
+		// Takes the action off uiState and invokes it at once.
+		uiState.PopBackButtonAction()();
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine.UI;
+using UnityEngine;
+
+public class NonDrawingGraphic : Graphic
+{
+
+    public override void SetMaterialDirty() { return; }
+    public override void SetVerticesDirty() { return; }
+
+    protected override void OnPopulateMesh(VertexHelper vh)
+    {
+        vh.Clear();
+    }
+}

@@ -1,0 +1,5 @@
+public static class UIEventId 
+{
+	public static string UI_SCREENS_SHOW = "UI_SCREENS_SHOW";
+	public static string UI_SCREENS_HIDE = "UI_SCREENS_HIDE";
+}
