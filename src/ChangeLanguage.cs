@@ -56,11 +56,11 @@ public class ChangeLanguage: EventCommand
 				
 				// Falls back to English, then to an empty string, when the current language has no
 				// entry.
-				if (item.Contains(languageKey))
+				if (item.ContainsKey(languageKey))
 				{
 					translation = (string)item[languageKey];
 				}
-				else if (item.Contains("en"))
+				else if (item.ContainsKey("en"))
 				{
 					translation = (string)item["en"];
 				}

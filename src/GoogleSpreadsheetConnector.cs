@@ -87,7 +87,7 @@ public class GoogleSpreadsheetConnector
 
 		try
 		{
-			ssObjects = JsonMapper.ToObject<JsonData[]> (response, false);
+			ssObjects = JsonMapper.ToObject<JsonData[]> (response);
 		}
 		catch
 		{

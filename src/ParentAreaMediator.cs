@@ -96,7 +96,7 @@ public class ParentAreaMediator : UIScreenMediator
     private void OnMoreApps()
     {
         parentAreaView.ShowMoreApps();
-        uiState.AddBackButtonAction(BACK_BUTTON_ACTION_ID, () =>
+        uiState.AddBackButtonAction(BACK_BUTTON_ACTION_ID_MOREAPPS, () =>
         {
             parentAreaView.HideMoreApps();
             uiState.RemoveBackButtonAction(BACK_BUTTON_ACTION_ID_MOREAPPS);
@@ -106,7 +106,7 @@ public class ParentAreaMediator : UIScreenMediator
     private void OnTeam()
     {
         parentAreaView.ShowTeam();
-        uiState.AddBackButtonAction(BACK_BUTTON_ACTION_ID, () =>
+        uiState.AddBackButtonAction(BACK_BUTTON_ACTION_ID_TEAM, () =>
         {
             parentAreaView.HideTeam();
             uiState.RemoveBackButtonAction(BACK_BUTTON_ACTION_ID_TEAM);
@@ -140,5 +140,6 @@ public class ParentAreaMediator : UIScreenMediator
 
     private void OnShowRateUs()
     {
+        dispatcher.Dispatch(UIEventId.UI_SCREENS_SHOW, new List<UIScreenId>() { UIScreenId.RateUs });
     }
 }

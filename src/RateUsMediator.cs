@@ -102,6 +102,7 @@ public class RateUsMediator : UIScreenMediator
 		rateUsView.IfSuccededAgeVerificationExecute(() =>
 		{
 			Application.OpenURL("market://details?id=" + Application.identifier);
+			ReviewState.appVersionReviewed = Application.version;
 			rateUsView.HideCurrentActive(() =>
 			{
 				Hide();

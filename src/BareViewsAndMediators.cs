@@ -1,0 +1,45 @@
+// Views bound in BindMediators whose objects no game code reads or drives: bare view/mediator pairs.
+using strange.extensions.mediation.impl;
+
+public class FoxIntroView : View {}
+public class FoxIntroMediator : Mediator {}
+public class GameIntroView : View {}
+public class GameIntroMediator : Mediator {}
+public class CreditsView : View {}
+public class CreditsMediator : Mediator {}
+public class BannerView : View {}
+public class BannerMediator : Mediator {}
+public class CameraControllerHouseView : View {}
+public class CameraControllerHouseMediator : Mediator {}
+public class HouseButtonsUIView : View {}
+public class HouseButtonsUIMediator : Mediator {}
+public class AlertView : View {}
+public class AlertMediator : Mediator {}
+public class HouseCatsView : View {}
+public class HouseCatsMediator : Mediator {}
+public class ItemUIView : View {}
+public class ItemUIMediator : Mediator {}
+public class PrankGuyView : View {}
+public class PrankGuyMediator : Mediator {}
+public class DynamicFloorsView : View {}
+public class DynamicFloorsMediator : Mediator {}
+public class RoomView : View {}
+public class RoomMediator : Mediator {}
+public class CharacterSetupView : View {}
+public class CharacterSetupMediator : Mediator {}
+public class SkyBackgroundView : View {}
+public class SkyBackgroundMediator : Mediator {}
+public class CollectionsPopupView : View {}
+public class CollectionsPopupMediator : Mediator {}
+public class DebugView : View {}
+public class DebugMediator : Mediator {}
+public class FakeBuyButtonView : View {}
+public class FakeBuyButtonMediator : Mediator {}
+public class TutorialHouseView : View {}
+public class TutorialHouseMediator : Mediator {}
+public class TutorialHiddenObjectView : View {}
+public class TutorialHiddenObjectMediator : Mediator {}
+public class TutorialHideHouseButtonView : View {}
+public class TutorialHideHouseButtonMediator : Mediator {}
+public class TutorialZoomOutButtonView : View {}
+public class TutorialZoomOutMediator : Mediator {}

@@ -1,0 +1,5 @@
+public class CharacterSkinData
+{
+    public CharacterUniformId uniform;
+    public string region;
+}

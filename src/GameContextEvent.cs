@@ -1,0 +1,4 @@
+public static class GameContextEvent
+{
+    public static string INIT = "INIT";
+}

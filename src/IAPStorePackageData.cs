@@ -1,0 +1,5 @@
+public class IAPStorePackageData
+{
+    public string id;
+    public string storeId;
+}

@@ -1,0 +1,7 @@
+namespace Stores.Services.Interfaces
+{
+    public interface IVideoAdsService
+    {
+        void Setup();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace LitJson
+{
+	[Flags]
+	public enum JsonIgnoreWhen
+	{
+		Serializing = 1,
+		Deserializing = 2
+	}
+}

@@ -1,0 +1,7 @@
+public enum MissionVehicleId
+{
+    None,
+    Truck,
+    Helicopter,
+    Boat
+}

@@ -1,0 +1,4 @@
+public class Purchase
+{
+    public Configuration.Purchase.Package packageToAdd;
+}

@@ -1,0 +1,8 @@
+public enum UIScreenId
+{
+    None,
+    Home,
+    ParentArea,
+    RateUs,
+    SelectTransport
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game through the player as a user would, with preferences in a file of the test's own.</summary>
+public static class GameHost
+{
+    public static readonly List<string> errors = new List<string>();
+
+    static GameHost()
+    {
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            if (type == LogType.Error || type == LogType.Exception) errors.Add(text);
+        };
+    }
+
+    /// <summary>A first start: no saved preferences.</summary>
+    public static void FirstStart(string culture = "en-US")
+    {
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
+        Restart(culture);
+    }
+
+    /// <summary>Quits and starts again with the preferences saved so far, as a new process would.</summary>
+    public static void Restart(string culture = "en-US")
+    {
+        CultureInfo.CurrentUICulture = new CultureInfo(culture);
+        typeof(Singleton).GetField("_instances", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Dictionary<Type, object>());
+        errors.Clear();
+        Player.Program.Start();
+    }
+
+    public static void Do(params string[] lines)
+    {
+        foreach (var line in lines) Player.Program.Run(line);
+    }
+
+    public static T Get<T>() where T : Component
+    {
+        return Engine.AllObjects.Select(o => o.GetComponent<T>()).First(c => c != null);
+    }
+
+    /// <summary>Reads a model or service from the game's context, as the game's commands get them.</summary>
+    public static T Model<T>()
+    {
+        return (T)Get<GameRoot>().context.GetType().GetProperty("injectionBinder").GetValue(Get<GameRoot>().context)
+            .GetType().GetMethod("GetInstance", new[] { typeof(Type) })
+            .Invoke(Get<GameRoot>().context.GetType().GetProperty("injectionBinder").GetValue(Get<GameRoot>().context), new object[] { typeof(T) });
+    }
+
+    public static string Text(string objectName)
+    {
+        return Player.Program.Find(objectName).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    public static bool Active(string objectName)
+    {
+        return Engine.AllObjects.Any(o => o.name == objectName && o.activeInHierarchy);
+    }
+}
