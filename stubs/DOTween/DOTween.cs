@@ -183,13 +183,13 @@ namespace DG.Tweening
     {
         public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration)
         {
-            return TweenRunner.Run(null, () => new Vector3(getter(), 0f, 0f), v => setter(v.x), new Vector3(endValue, 0f, 0f), duration);
+            return TweenRunner.Run(null, () => new Vector3(getter(), 0), v => setter(v.x), new Vector3(endValue, 0), duration);
         }
 
         public static Sequence Sequence() { return TweenRunner.Add(new Sequence()); }
     }
 
-    // The hidden behaviour that advances every running tween; made on first use and again after it was destroyed.
+    // Advances the running tweens each frame; made on first use and again after it was destroyed.
     internal class TweenRunner : MonoBehaviour
     {
         private static TweenRunner _instance;
@@ -241,7 +241,6 @@ namespace DG.Tweening
 
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 
-        // Tweens play on their own from the next frame.
         public static T Play<T>(this T t) where T : Tween { return t; }
 
         // loops: -1 repeats forever.
@@ -259,17 +258,17 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform t, float x, float duration)
         {
-            return TweenRunner.Run(t, () => t.position, v => t.position = new Vector3(v.x, t.position.y, t.position.z), new Vector3(x, 0f, 0f), duration);
+            return TweenRunner.Run(t, () => t.position, v => t.position = new Vector3(v.x, t.position.y, t.position.z), new Vector3(x, 0), duration);
         }
 
         public static Tweener DOLocalMoveX(this Transform t, float x, float duration)
         {
-            return TweenRunner.Run(t, () => t.localPosition, v => t.localPosition = new Vector3(v.x, t.localPosition.y, t.localPosition.z), new Vector3(x, 0f, 0f), duration);
+            return TweenRunner.Run(t, () => t.localPosition, v => t.localPosition = new Vector3(v.x, t.localPosition.y, t.localPosition.z), new Vector3(x, 0), duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform t, float y, float duration)
         {
-            return TweenRunner.Run(t, () => t.localPosition, v => t.localPosition = new Vector3(t.localPosition.x, v.y, t.localPosition.z), new Vector3(0f, y, 0f), duration);
+            return TweenRunner.Run(t, () => t.localPosition, v => t.localPosition = new Vector3(t.localPosition.x, v.y, t.localPosition.z), new Vector3(0, y), duration);
         }
 
         // Turns the local euler angles the short way round.
@@ -291,12 +290,12 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this CanvasGroup g, float alpha, float duration)
         {
-            return TweenRunner.Run(g, () => new Vector3(g.alpha, 0f, 0f), v => g.alpha = v.x, new Vector3(alpha, 0f, 0f), duration);
+            return TweenRunner.Run(g, () => new Vector3(g.alpha, 0), v => g.alpha = v.x, new Vector3(alpha, 0), duration);
         }
 
         public static Tweener DOFade(this Image i, float alpha, float duration)
         {
-            return TweenRunner.Run(i, () => new Vector3(i.color.a, 0f, 0f), v => i.color = new Color(i.color.r, i.color.g, i.color.b, v.x), new Vector3(alpha, 0f, 0f), duration);
+            return TweenRunner.Run(i, () => new Vector3(i.color.a, 0), v => i.color = new Color(i.color.r, i.color.g, i.color.b, v.x), new Vector3(alpha, 0), duration);
         }
     }
 
