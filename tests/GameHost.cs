@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,10 @@ using Xunit;
 public static class GameHost
 {
     public static readonly List<string> errors = new List<string>();
+    private static StringWriter _output = new StringWriter();
+
+    /// <summary>What the game printed since the last start.</summary>
+    public static string Output { get { return _output.ToString(); } }
 
     static GameHost()
     {
@@ -35,6 +40,8 @@ public static class GameHost
         CultureInfo.CurrentUICulture = new CultureInfo(culture);
         typeof(Singleton).GetField("_instances", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Dictionary<Type, object>());
         errors.Clear();
+        _output = new StringWriter();
+        Console.SetOut(_output);
         Player.Program.Start();
     }
 
@@ -51,10 +58,16 @@ public static class GameHost
     /// <summary>Reads a model or service from the game's context, as the game's commands get them.</summary>
     public static T Model<T>()
     {
-        return (T)Get<GameRoot>().context.GetType().GetProperty("injectionBinder").GetValue(Get<GameRoot>().context)
-            .GetType().GetMethod("GetInstance", new[] { typeof(Type) })
-            .Invoke(Get<GameRoot>().context.GetType().GetProperty("injectionBinder").GetValue(Get<GameRoot>().context), new object[] { typeof(T) });
+        return Context.injectionBinder.GetInstance<T>();
     }
+
+    /// <summary>Dispatches an event on the game's context, as the game's views and commands do.</summary>
+    public static void Dispatch(object evt, object data = null)
+    {
+        Context.dispatcher.Dispatch(evt, data);
+    }
+
+    private static MVCSContext Context { get { return (MVCSContext)Get<GameRoot>().context; } }
 
     public static string Text(string objectName)
     {
