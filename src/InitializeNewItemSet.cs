@@ -74,6 +74,11 @@ public class InitializeNewItemSet : strange.extensions.command.impl.EventCommand
 
             hiddenObjects.currentItems.Add(remainingItems[selectedItemCummulatedWeightedProbability]);
             probabilitiesSum -= itemWeights[selectedItemCummulatedWeightedProbability];
+            // The running totals after the pick no longer include its weight.
+            for (var j = selectedItemCummulatedWeightedProbability + 1; j < cummulatedProbabilities.Count; j++)
+            {
+                cummulatedProbabilities[j] -= itemWeights[selectedItemCummulatedWeightedProbability];
+            }
 
             // The three lists are removed at the same index so they stay aligned.
             remainingItems.RemoveAt(selectedItemCummulatedWeightedProbability);
