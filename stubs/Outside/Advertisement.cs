@@ -3,11 +3,8 @@ namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-
         public static void Initialize(string gameId, bool testMode = false)
         {
-            isInitialized = true;
             Debug.LogFormat("[Advertisement] Initialize gameId={0} testMode={1}", gameId, testMode);
         }
     }

@@ -158,15 +158,19 @@ namespace Player
             var selectVehicle = Obj<SelectVehicleView>("SelectVehicle");
             selectVehicle.content = Obj("SelectVehicleContent", selectVehicle.gameObject, false);
             Label("SelectVehicleTitle", selectVehicle.content, "selectvehicle_title");
-            selectVehicle.truckButton = Label("Truck", selectVehicle.content).gameObject;
-            selectVehicle.helicopterButton = Label("Helicopter", selectVehicle.content).gameObject;
-            selectVehicle.boatButton = Label("Boat", selectVehicle.content).gameObject;
-            selectVehicle.truckButton.GetComponent<Text>().text = "Truck";
-            selectVehicle.helicopterButton.GetComponent<Text>().text = "Helicopter";
-            selectVehicle.boatButton.GetComponent<Text>().text = "Boat";
+            selectVehicle.truckButton = VehicleButton("Truck", selectVehicle.content);
+            selectVehicle.helicopterButton = VehicleButton("Helicopter", selectVehicle.content);
+            selectVehicle.boatButton = VehicleButton("Boat", selectVehicle.content);
 
             var iap = Obj<IAPPopupView>("IAPPopup");
             Label("IAPTitle", iap.gameObject, "iap_title");
+        }
+
+        private static GameObject VehicleButton(string vehicle, GameObject parent)
+        {
+            var button = Label(vehicle, parent);
+            button.text = vehicle;
+            return button.gameObject;
         }
 
         private static CharacterSpineController Character(string name, GameObject parent, out GameObject container)

@@ -37,7 +37,6 @@ namespace UnityEngine
             loadedScenes.Clear();
             keysDown.Clear();
             Time.time = 0f;
-            Time.frameCount = 0;
             quitRequested = false;
             PlayerPrefs.Reload();
         }
@@ -47,7 +46,6 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            Time.frameCount++;
             foreach (var b in behaviours.ToList().Where(b => b._live && !b._started))
             {
                 b._started = true;
@@ -209,8 +207,8 @@ namespace UnityEngine
             b.coroutines.Remove(c);
         }
 
-        /// <summary>Calls a message method by name on the most derived declaration, as the engine does; false when there is none.</summary>
-        public static bool Call(MonoBehaviour b, string method, params object[] args)
+        /// <summary>Calls a message method by name on the most derived declaration, as the engine does.</summary>
+        internal static void Call(MonoBehaviour b, string method, params object[] args)
         {
             var key = (b.GetType(), method, args.Length);
             if (!_methods.TryGetValue(key, out var m))
@@ -224,7 +222,7 @@ namespace UnityEngine
             }
             if (m == null)
             {
-                return false;
+                return;
             }
             try
             {
@@ -234,7 +232,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException);
             }
-            return true;
         }
 
         internal static void LoadScene(string sceneName, SceneManagement.LoadSceneMode mode)
@@ -298,7 +295,7 @@ namespace UnityEngine
                     {
                         foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                         {
-                            if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+                            if (f.IsPublic)
                             {
                                 f.SetValue(copy, Remap(f.GetValue(source), map));
                             }
@@ -342,7 +339,7 @@ namespace UnityEngine
                 cc.name = copy.name;
                 if (c is Behaviour behaviour && !behaviour.enabled)
                 {
-                    typeof(Behaviour).GetField("_enabled", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cc, false);
+                    ((Behaviour)cc)._enabled = false;
                 }
                 copy.components.Add(cc);
                 map[c] = cc;

@@ -123,11 +123,6 @@ namespace UnityEngine
             return components.OfType<T>().ToArray();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -166,18 +161,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public static GameObject Find(string name)
-        {
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (var b in components.OfType<MonoBehaviour>().ToList())
-            {
-                Engine.Call(b, methodName, value == null ? new object[0] : new[] { value });
-            }
-        }
     }
 
     public class Component : Object
@@ -197,7 +180,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        private bool _enabled = true;
+        internal bool _enabled = true;
 
         public bool enabled
         {
@@ -242,11 +225,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            coroutines.Remove(routine);
-        }
-
         public void StopAllCoroutines()
         {
             coroutines.Clear();
@@ -278,13 +256,6 @@ namespace UnityEngine
         {
             get { return _parent; }
             set { SetParent(value); }
-        }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)

@@ -31,7 +31,6 @@ namespace UnityEngine
     public struct JointMotor2D
     {
         public float motorSpeed { get; set; }
-        public float maxMotorTorque { get; set; }
     }
 
     public class WheelJoint2D : Behaviour

@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
     {
         public Scene(string name) { this.name = name; }
         public string name { get; }
-        public bool isLoaded { get { return Engine.loadedScenes.Contains(name); } }
     }
 
     public static class SceneManager
