@@ -74,6 +74,25 @@ public static class GameHost
         return Player.Program.Find(objectName).GetComponent<UnityEngine.UI.Text>().text;
     }
 
+    /// <summary>Whether a loop or clip of that id (any, without one) is playing, as the audio service holds them.</summary>
+    public static bool Playing(AudioId? id = null)
+    {
+        return Model<AudioService>().GetComponentsInChildren<AudioSource>()
+            .Any(s => s.isPlaying && (id == null || s.clip.name == id.ToString()));
+    }
+
+    /// <summary>Makes an object as a scene would hold it: the fields an editor sets are in place before it wakes.</summary>
+    public static T Make<T>(Action<T> setUp = null, GameObject parent = null) where T : MonoBehaviour
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        go.transform.SetParent(parent?.transform);
+        var part = go.AddComponent<T>();
+        setUp?.Invoke(part);
+        go.SetActive(true);
+        return part;
+    }
+
     public static bool Active(string objectName)
     {
         return Engine.AllObjects.Any(o => o.name == objectName && o.activeInHierarchy);

@@ -37,10 +37,13 @@ public class HouseTests
         Assert.DoesNotContain(ho.currentItems, i => ho.itemHistory.Contains(i.id));
         Assert.Equal(ho.currentItem.id, Text("CurrentItem"));
 
+        // A set may complete a room's collection, which upgrades it and empties its items: compare whole collections.
+        string Collections() { return string.Join(";", Model<UserState>().collections.Select(c => c.id + c.upgradeLevel + string.Join(",", c.collectedItems))); }
+        var lastRoom = Model<UserState>().collections.Single(c => c.id == Model<Configuration>().hiddenObject.items[last].roomId);
+        Assert.True(lastRoom.collectedItems.Contains(last) || lastRoom.upgradeLevel > 0);
+        var saved = Collections();
         Restart();
-        var kept = Model<UserState>().collections.SelectMany(c => c.collectedItems).ToList();
-        Assert.Contains(first.id, kept);
-        Assert.Contains(last, kept);
+        Assert.Equal(saved, Collections());
     }
 
     [Fact]

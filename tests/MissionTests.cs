@@ -19,12 +19,6 @@ public class MissionTests
     private static string Anim(CatMissionStaffController c) { return c.spineCharacterController.skeletonAnimation.state.GetCurrent(0).Animation.Name; }
     private static float Ladder() { return Engine.AllObjects.First(o => o.name == "FixedLadder").transform.eulerAngles.z; }
 
-    private static bool Playing(AudioId? id = null)
-    {
-        return Model<AudioService>().GetComponentsInChildren<AudioSource>()
-            .Any(s => s.isPlaying && (id == null || s.clip.name == id.ToString()));
-    }
-
     [Theory]
     [InlineData("en-US", "american-us", AudioId.TruckReverseAlarmUS)]
     [InlineData("de-DE", "european-eu", AudioId.TruckReverseAlarmEU)]
