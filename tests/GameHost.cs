@@ -82,11 +82,10 @@ public static class GameHost
     }
 
     /// <summary>Makes an object as a scene would hold it: the fields an editor sets are in place before it wakes.</summary>
-    public static T Make<T>(Action<T> setUp = null, GameObject parent = null) where T : MonoBehaviour
+    public static T Make<T>(Action<T> setUp = null) where T : MonoBehaviour
     {
         var go = new GameObject(typeof(T).Name);
         go.SetActive(false);
-        go.transform.SetParent(parent?.transform);
         var part = go.AddComponent<T>();
         setUp?.Invoke(part);
         go.SetActive(true);
