@@ -29,7 +29,7 @@ public class CatMissionCharacterController : MonoBehaviour
 		{
 			CatMissionStaffController catMissionStaffController = _staff[i];
 			catMissionStaffController.gameObject.SetActive(false);
-			UnityEngine.Object.Destroy(catMissionStaffController);
+			UnityEngine.Object.Destroy(catMissionStaffController.gameObject);
 		}
 		_staff.Clear();
 		for (int j = 0; j < skinData.Count; j++)

@@ -64,7 +64,7 @@ public class CatMissionStaffController : MonoBehaviour
 		Sequence sequence = DOTween.Sequence();
 		sequence.Append(characterContainer.transform.DOMove(position2, 0.2f).SetEase(Ease.InOutCirc));
 		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Run, AnimationUtils.GetDirection(position2.x, position3.x)));
-		sequence.Append(characterContainer.transform.DOMove(position3, AnimationUtils.GetDuration(characterContainer.transform.position.x, position4.x, 10f, 0.2f)).SetEase(Ease.Linear));
+		sequence.Append(characterContainer.transform.DOMove(position3, AnimationUtils.GetDuration(position2.x, position3.x, 10f, 0.2f)).SetEase(Ease.Linear));
 		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Climb, CharacterSpineController.Direction.Left));
 		sequence.Append(characterContainer.transform.DOMove(position4, 1f).SetEase(Ease.Linear));
 		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Walk, CharacterSpineController.Direction.Left));

@@ -69,8 +69,8 @@ public class ChangeLanguage: EventCommand
 					translation = string.Empty;
 				}
 
-				// Add throws on a duplicate id, so each id must appear only once in the file.
-				translations.Add(id, translation);
+				// An id given twice takes its later text.
+				translations[id] = translation;
 			}
 
 			Language.Instance().InjectLanguage(languageKey, translations);

@@ -47,6 +47,12 @@ public class CollectionItem: MonoBehaviour
 				colors.disabledColor = new Color(0f, 0f, 0f, 0.75f);
 				gameObject.GetComponent<Toggle>().colors = colors;
 			}
+			else
+			{
+				ColorBlock colors = gameObject.GetComponent<Toggle>().colors;
+				colors.disabledColor = Color.white;
+				gameObject.GetComponent<Toggle>().colors = colors;
+			}
 		}
 	}
 

@@ -54,12 +54,18 @@ public class GoogleSpreadsheetConnector
 
 		updating = true;
 
-		GetData ();
+		try
+		{
+			GetData ();
+		}
+		finally
+		{
+			updating = false;
+		}
 	}
 
 	private void GetData()
 	{
-		ServicePointManager.ServerCertificateValidationCallback = MyRemoteCertificateValidationCallback; 
 		string url = webServiceUrl + "?ssid=" + spreadsheetId + "&sheet=" + worksheetName + "&pass=" + password + "&action=GetData";
 		string loggedUrl = webServiceUrl + "?ssid=" + spreadsheetId + "&sheet=" + worksheetName + "&action=GetData";
 
@@ -67,6 +73,7 @@ public class GoogleSpreadsheetConnector
 
 		HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 		request.KeepAlive = false;
+		request.ServerCertificateValidationCallback = MyRemoteCertificateValidationCallback;
 		HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse ();
 		using(Stream stream = webResponse.GetResponseStream ())
 		{
@@ -137,7 +144,7 @@ public class GoogleSpreadsheetConnector
 
 				chain.ChainPolicy.UrlRetrievalTimeout = new TimeSpan (0, 1, 0);
 
-				chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllFlags;
+				chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
 
 				bool chainIsValid = chain.Build ((X509Certificate2)certificate);
 

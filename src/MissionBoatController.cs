@@ -93,7 +93,7 @@ public class MissionBoatController : MonoBehaviour
 			_speedTween.Kill();
 		}
 		float num = 1.5f;
-		if (speed == Speed.Zero)
+		if (speed == Speed.Zero && wheelJoints[0].motor.motorSpeed != 0f)
 		{
 			float num2 = fastSpeed / wheelJoints[0].motor.motorSpeed;
 			num *= num2 * num2;

@@ -5,6 +5,7 @@ using DG.Tweening;
 public class MoreAppsView : MonoBehaviour
 {
     private Vector3 targetPos;
+    private Tween _hideTween;
 
     public void Setup()
     {
@@ -14,6 +15,10 @@ public class MoreAppsView : MonoBehaviour
 
     public void Show()
     {
+        if (_hideTween != null)
+        {
+            _hideTween.Kill();
+        }
         gameObject.SetActive(true);
         transform.position = new Vector3(targetPos.x + Screen.width, targetPos.y, targetPos.z);
         transform.DOMoveX(targetPos.x, 0.5f);
@@ -21,7 +26,7 @@ public class MoreAppsView : MonoBehaviour
 
     public void Hide()
     {
-        transform.DOMoveX(targetPos.x + Screen.width, 0.5f).OnComplete(() =>
+        _hideTween = transform.DOMoveX(targetPos.x + Screen.width, 0.5f).OnComplete(() =>
         {
             gameObject.SetActive(false);
         });

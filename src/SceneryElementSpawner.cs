@@ -80,7 +80,7 @@ public class SceneryElementSpawner : MonoBehaviour {
 
       if (element != null && !hasInserted) {
         // set element on the end, basically in the position next to where the rest is. so its at the end of the visible elements
-        float positionX = currElementX - currElement.width / 2 + element.width / 2;
+        float positionX = direction == Direction.Left ? currElementX + currElement.width / 2 - element.width / 2 : currElementX - currElement.width / 2 + element.width / 2;
         Vector3 pos = element.transform.position;
         pos.x = positionX;
 

@@ -54,14 +54,14 @@ public class SimpleSlider: MonoBehaviour
 
 	void Start()
 	{
-		// range is computed once here, so later changes to min or max leave it unchanged.
 		range = max - min;
 	}
 
 	void UpdateImages()
 	{
-		// Example: barHeight 100, range 1, val 0.25 puts the mask at y = -75.
-		float barY = -barHeight + (barHeight * (val / range));
+		// Example: barHeight 100, min 0, max 1, val 0.25 puts the mask at y = -75.
+		range = max - min;
+		float barY = -barHeight + (barHeight * ((val - min) / range));
 		mask.transform.DOLocalMoveY(barY, 0.5f).SetEase(Ease.OutSine);
 	}
 }

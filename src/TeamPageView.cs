@@ -4,6 +4,7 @@ using DG.Tweening;
 public class TeamPageView : MonoBehaviour
 {
     private Vector3 targetPos;
+    private Tween _hideTween;
 
     public void Setup()
     {
@@ -13,6 +14,10 @@ public class TeamPageView : MonoBehaviour
 
     public void Show()
     {
+        if (_hideTween != null)
+        {
+            _hideTween.Kill();
+        }
         gameObject.SetActive(true);
         transform.position = new Vector3(targetPos.x + Screen.width, targetPos.y, targetPos.z);
         transform.DOMoveX(targetPos.x, 0.5f);
@@ -20,7 +25,7 @@ public class TeamPageView : MonoBehaviour
 
     public void Hide()
     {
-        transform.DOMoveX(targetPos.x + Screen.width, 0.5f).OnComplete(() =>
+        _hideTween = transform.DOMoveX(targetPos.x + Screen.width, 0.5f).OnComplete(() =>
         {
             gameObject.SetActive(false);
         });

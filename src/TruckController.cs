@@ -66,7 +66,7 @@ public class TruckController : MonoBehaviour {
     }
 
     float speedChangeTime = CHANGE_SPEED_DURATION;
-    if (speed == Speed.Zero) {
+    if (speed == Speed.Zero && wheelJoints[0].motor.motorSpeed != 0f) {
       // trucks comes to full-stop progressively faster dependant on speed, we don't want the camera to lag because of this
       float factor = fastSpeed / wheelJoints[0].motor.motorSpeed;
       speedChangeTime *= factor * factor;

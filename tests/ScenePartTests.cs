@@ -61,6 +61,11 @@ public class ScenePartTests
         slider.val = 0.5f;
         Do("wait 0.6");
         Assert.Equal(-75f, slider.mask.transform.localPosition.y, 3);
+        slider.min = 1f;
+        slider.max = 5f;
+        slider.val = 2f;
+        Do("wait 0.6");
+        Assert.Equal(-75f, slider.mask.transform.localPosition.y, 3);
 
         var group = Make<FadeableCanvasGroup>(g => g.gameObject.AddComponent<CanvasGroup>());
         int calls = 0;
@@ -71,6 +76,19 @@ public class ScenePartTests
         Do("wait 0.3");
         Assert.Equal(0f, group.GetComponent<CanvasGroup>().alpha);
         Assert.Equal(1, calls);
+    }
+
+    [Theory]
+    [InlineData(SceneryElementSpawner.Direction.Left, -17f)]
+    [InlineData(SceneryElementSpawner.Direction.Right, 17f)]
+    public void FinishedSceneryPutsTheProtectedElementAgainstTheSceneryLeftBehind(SceneryElementSpawner.Direction direction, float x)
+    {
+        FirstStart();
+        var prefab = Make<SceneryElement>(e => e.width = 10f);
+        var spawner = Make<SceneryElementSpawner>(s => { s.direction = direction; s.shiftDistance = 15f; s.positionAnchor = s.transform; s.prefabs = new[] { prefab.gameObject }; });
+        var hotspot = Make<SceneryElement>(e => e.width = 4f);
+        spawner.FinishWith(hotspot);
+        Assert.Equal(x, hotspot.transform.position.x);
     }
 
     [Theory]

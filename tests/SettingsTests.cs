@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -94,6 +96,32 @@ public class SettingsTests
         RestartFromDisk();
         Assert.Equal("fr", GameHost.Model<UserState>().language);
         Assert.Equal(CharacterUniformId.American, GameHost.Model<Localization>().uniformId);
+    }
+
+    [Fact]
+    public void AnIdGivenTwiceInTheTranslationsTakesItsLaterText()
+    {
+        var root = Resources.root;
+        var copy = Path.Combine(Path.GetTempPath(), "game-resources-" + Guid.NewGuid());
+        foreach (var file in Directory.GetFiles(root, "*", SearchOption.AllDirectories))
+        {
+            var to = Path.Combine(copy, Path.GetRelativePath(root, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        var translations = Path.Combine(copy, "locale", "translations.json");
+        File.WriteAllText(translations, File.ReadAllText(translations).TrimEnd().TrimEnd(']') + ",{\"id\": \"home_play\", \"fr\": \"On joue\"}]");
+        try
+        {
+            Resources.root = copy;
+            GameHost.FirstStart();
+            GameHost.Do("tap Home OnSettings", "wait 1", "tap Settings SelectLanguage fr", "wait 1");
+            Assert.Equal("On joue", GameHost.Text("HomePlay"));
+        }
+        finally
+        {
+            Resources.root = root;
+        }
     }
 
     [Fact]

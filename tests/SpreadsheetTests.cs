@@ -1,6 +1,9 @@
 using System;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
@@ -34,6 +37,7 @@ public class SpreadsheetTests : IDisposable
             string answer = query["pass"] != PASSWORD ? "\"Incorrect Password.\""
                 : query["action"] != "GetData" || query["ssid"] != "sheet-1" ? "<html>Not found</html>"
                 : "[{\"id\":\"gate_headline\",\"en\":\"Ask your parents\"},{\"id\":\"" + query["sheet"] + "\",\"en\":\"Settings\"}]";
+            if (query["sheet"] == "broken") context.Response.StatusCode = 500;
             var bytes = Encoding.UTF8.GetBytes(answer);
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
@@ -71,5 +75,25 @@ public class SpreadsheetTests : IDisposable
 
         Assert.Null(Connector().GetSpreadsheetDataAsJson("translations", "sheet-2"));
         Assert.Equal("Data error: could not parse retrieved data as json.", GameHost.errors[2]);
+    }
+
+    [Fact]
+    public void AFailedRequestThrowsAndTheNextOneFetchesAgain()
+    {
+        var connector = Connector();
+        Assert.Throws<WebException>(() => connector.GetSpreadsheetDataAsJson("broken", "sheet-1"));
+        Assert.Equal(2, connector.GetSpreadsheetDataAsJson("translations", "sheet-1").Length);
+    }
+
+    [Fact]
+    public void ACertificateThatNoAuthorityVouchesForIsRefused()
+    {
+        using var key = RSA.Create(2048);
+        var request = new CertificateRequest("CN=127.0.0.1", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        using var certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+        var chain = new X509Chain();
+        Assert.False(chain.Build(certificate));
+
+        Assert.False(Connector().MyRemoteCertificateValidationCallback(this, certificate, chain, SslPolicyErrors.RemoteCertificateChainErrors));
     }
 }

@@ -89,7 +89,7 @@ namespace DorteTro
                 case SystemLanguage.Afrikaans:  lang2LetterISOCode = "af"; break;
                 case SystemLanguage.Arabic:		lang2LetterISOCode = "ar"; break;
                 case SystemLanguage.Basque:		lang2LetterISOCode = "eu"; break;
-                case SystemLanguage.Belarusian:	lang2LetterISOCode = "by"; break;
+                case SystemLanguage.Belarusian:	lang2LetterISOCode = "be"; break;
                 case SystemLanguage.Bulgarian:	lang2LetterISOCode = "bg"; break;
                 case SystemLanguage.Catalan:	lang2LetterISOCode = "ca"; break;
                 case SystemLanguage.Chinese:	lang2LetterISOCode = "zh"; break;
