@@ -7,6 +7,20 @@ public class PurchaseTests
 {
     private static int Saves() { return Regex.Matches(Output, "Saving data with key = user_state").Count; }
 
+    /// <summary>Buys a package with the store answering paid, which only the tests set.</summary>
+    private static void BuyPaid(string package)
+    {
+        Stores.AppStore.paid = true;
+        try
+        {
+            Do("tap IAPPopup Buy " + package);
+        }
+        finally
+        {
+            Stores.AppStore.paid = false;
+        }
+    }
+
     [Fact]
     public void StoreKnowsEveryPackageAndAnUnpaidPurchaseAddsNothing()
     {
@@ -30,15 +44,7 @@ public class PurchaseTests
         Do("tap Home OnHouse");
         var mission = Model<Mission>();
         var saves = Saves();
-        Stores.AppStore.paid = true;
-        try
-        {
-            Do("tap IAPPopup Buy package_forest");
-        }
-        finally
-        {
-            Stores.AppStore.paid = false;
-        }
+        BuyPaid("package_forest");
         Assert.Equal(new[] { "truck_forest", "truck_countryside" }, mission.suggestedSceneIds);
         Assert.Equal(saves + 1, Saves());
         Assert.Null(Model<Purchase>().packageToAdd);
@@ -54,15 +60,7 @@ public class PurchaseTests
         FirstStart();
         Do("tap Home OnHouse");
         var saves = Saves();
-        Stores.AppStore.paid = true;
-        try
-        {
-            Do("tap IAPPopup Buy package_moon");
-        }
-        finally
-        {
-            Stores.AppStore.paid = false;
-        }
+        BuyPaid("package_moon");
         Dispatch(EventId.PURCHASE_ADD_PACKAGE);
         Assert.Equal(new[] { "[PurchaseService::Buy] Unknown package id=package_moon", "[AddPackage] No package to add" }, errors);
         Assert.Empty(Model<Mission>().suggestedSceneIds);
