@@ -56,7 +56,7 @@ public class CatController : MonoBehaviour
 
 	public void SetIdleState(IdleState newState)
 	{
-		if (base.isActiveAndEnabled)
+		if (isActiveAndEnabled)
 		{
 			ActivateIdleState(newState);
 		}
@@ -91,15 +91,15 @@ public class CatController : MonoBehaviour
 		_state = State.Rescue;
 		Sequence sequence = DOTween.Sequence();
 		Vector3 position = container.transform.position;
-		Vector3 position2 = jumpToPosition.transform.position;
-		sequence.AppendCallback(GetSetSpineStateCallback(CatSpineController.State.Jump, GetDirection(position.x, position2.x)));
+		Vector3 jumpPosition = jumpToPosition.transform.position;
+		sequence.AppendCallback(GetSetSpineStateCallback(CatSpineController.State.Jump, GetDirection(position.x, jumpPosition.x)));
 		sequence.AppendInterval(0.5f);
 		sequence.AppendCallback(CatJumpLeafParticleFeedback());
 		sequence.AppendCallback(delegate
 		{
 			Singleton.Get<AudioService>().PlayEffect(AudioId.CatJumping);
 		});
-		sequence.Append(container.transform.DOJump(position2, 3f, 1, AnimationUtils.GetDuration(position.x, position2.x, 10f, 0.2f)).SetEase(Ease.Linear));
+		sequence.Append(container.transform.DOJump(jumpPosition, 3f, 1, AnimationUtils.GetDuration(position.x, jumpPosition.x, 10f, 0.2f)).SetEase(Ease.Linear));
 		sequence.AppendCallback(delegate
 		{
 			spineController.SetState(CatSpineController.State.StandBlink);
@@ -149,9 +149,9 @@ public class CatController : MonoBehaviour
 	{
 		while (_state == State.Idle)
 		{
-			int num = UnityEngine.Random.Range(0, 2);
+			int random = UnityEngine.Random.Range(0, 2);
 			float delay = UnityEngine.Random.Range(1.5f, 3f);
-			switch (num)
+			switch (random)
 			{
 			case 0:
 				spineController.SetState(CatSpineController.State.StandBlink);
@@ -186,8 +186,8 @@ public class CatController : MonoBehaviour
 				break;
 			case 2:
 			{
-				int num = UnityEngine.Random.Range(0, idlePositions.Length);
-				delay = MoveTo(idlePositions[num]);
+				int index = UnityEngine.Random.Range(0, idlePositions.Length);
+				delay = MoveTo(idlePositions[index]);
 				break;
 			}
 			}
@@ -199,11 +199,11 @@ public class CatController : MonoBehaviour
 	{
 		Sequence sequence = DOTween.Sequence();
 		Vector3 position = container.transform.position;
-		Vector3 position2 = node.transform.position;
-		float duration = AnimationUtils.GetDuration(position.x, position2.x, 2f, 0.2f);
-		CatSpineController.Direction direction = GetDirection(position.x, position2.x);
+		Vector3 targetPosition = node.transform.position;
+		float duration = AnimationUtils.GetDuration(position.x, targetPosition.x, WALKING_SPEED, 0.2f);
+		CatSpineController.Direction direction = GetDirection(position.x, targetPosition.x);
 		spineController.SetState(CatSpineController.State.Walk, direction);
-		sequence.Append(container.transform.DOMove(position2, duration).SetEase(Ease.Linear));
+		sequence.Append(container.transform.DOMove(targetPosition, duration).SetEase(Ease.Linear));
 		sequence.AppendCallback(GetSetSpineStateCallback(CatSpineController.State.StandBlink));
 		return duration;
 	}

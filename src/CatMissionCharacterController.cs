@@ -27,9 +27,9 @@ public class CatMissionCharacterController : MonoBehaviour
 	{
 		for (int i = 0; i < _staff.Count; i++)
 		{
-			CatMissionStaffController catMissionStaffController = _staff[i];
-			catMissionStaffController.gameObject.SetActive(false);
-			UnityEngine.Object.Destroy(catMissionStaffController.gameObject);
+			CatMissionStaffController staff = _staff[i];
+			staff.gameObject.SetActive(false);
+			UnityEngine.Object.Destroy(staff.gameObject);
 		}
 		_staff.Clear();
 		for (int j = 0; j < skinData.Count; j++)
@@ -39,14 +39,14 @@ public class CatMissionCharacterController : MonoBehaviour
 				staffLead.SetSkin(skinData[j]);
 				continue;
 			}
-			GameObject gameObject = UnityEngine.Object.Instantiate(staffPrefab);
-			gameObject.transform.SetParent(staffRoot.transform);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = Vector3.zero;
-			gameObject.SetActive(true);
-			CatMissionStaffController componentInChildren = gameObject.GetComponentInChildren<CatMissionStaffController>();
-			componentInChildren.SetSkin(skinData[j]);
-			_staff.Add(componentInChildren);
+			GameObject staffObject = UnityEngine.Object.Instantiate(staffPrefab);
+			staffObject.transform.SetParent(staffRoot.transform);
+			staffObject.transform.localScale = Vector3.one;
+			staffObject.transform.localPosition = Vector3.zero;
+			staffObject.SetActive(true);
+			CatMissionStaffController staff = staffObject.GetComponentInChildren<CatMissionStaffController>();
+			staff.SetSkin(skinData[j]);
+			_staff.Add(staff);
 		}
         cat.SetSkin(catSkin);
         cat.SetIdleState(CatController.IdleState.Scared);
@@ -91,7 +91,7 @@ public class CatMissionCharacterController : MonoBehaviour
 		for (int i = 0; i < _staff.Count; i++)
 		{
 			CatMissionStaffController staff = _staff[i];
-			float fraction = (_staff.Count > 1) ? (randomNumbers[i] / (float)(_staff.Count - 1)) : 0.5f;
+			float fraction = (_staff.Count > 1) ? (randomNumbers[i] / (_staff.Count - 1)) : 0.5f;
 			Vector3 endPosition = Vector3.Lerp(boundLeft.transform.position, boundRight.transform.position, fraction);
 			staff.RunToTreeAndLure(endPosition, catPosition.transform.position);
 			yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f, 0.6f));

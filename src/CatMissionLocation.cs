@@ -56,8 +56,8 @@ public class CatMissionLocation : MissionLocation
 			_currentMissionDuration += Time.deltaTime;
 			if (_currentMissionDuration < _missionDuration)
 			{
-				float num = _currentMissionDuration / _missionDuration;
-				truck.SetLadder(-10f * num, -3f * num);
+				float progress = _currentMissionDuration / _missionDuration;
+				truck.SetLadder(-10f * progress, -3f * progress);
 			}
 			else
 			{

@@ -35,13 +35,13 @@ public class CatMissionStaffController : MonoBehaviour
 	public void RunToTreeAndLure(Vector3 treePosition, Vector3 catPosition)
 	{
 		characterContainer.SetActive(true);
-		Vector3 position = truckStartPosition.transform.position;
-		Vector3 position2 = truckGroundPosition.transform.position;
-		characterContainer.transform.position = position;
+		Vector3 startPosition = truckStartPosition.transform.position;
+		Vector3 groundPosition = truckGroundPosition.transform.position;
+		characterContainer.transform.position = startPosition;
 		spineCharacterController.SetState(CharacterSpineController.State.StandMask, CharacterSpineController.Direction.Left);
 		Sequence sequence = DOTween.Sequence();
-		sequence.Append(characterContainer.transform.DOMove(position2, 0.2f).SetEase(Ease.InOutCirc));
-		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Run, AnimationUtils.GetDirection(position2.x, treePosition.x)));
+		sequence.Append(characterContainer.transform.DOMove(groundPosition, 0.2f).SetEase(Ease.InOutCirc));
+		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Run, AnimationUtils.GetDirection(groundPosition.x, treePosition.x)));
 		sequence.Append(characterContainer.transform.DOMove(treePosition, AnimationUtils.GetDuration(characterContainer.transform.position.x, treePosition.x, 10f, 0.2f)).SetEase(Ease.Linear));
 		sequence.AppendCallback(delegate
 		{
@@ -54,21 +54,21 @@ public class CatMissionStaffController : MonoBehaviour
 	public void RunUpLadderAndLure(System.Action onDestinationReached)
 	{
 		characterContainer.SetActive(true);
-		Vector3 position = truckStartPosition.transform.position;
-		Vector3 position2 = truckGroundPosition.transform.position;
-		Vector3 position3 = truckBackPosition.transform.position;
-		Vector3 position4 = truckCornerPosition.transform.position;
-		Vector3 position5 = truckLadderBasketPosition.transform.position;
-		characterContainer.transform.position = position;
+		Vector3 startPosition = truckStartPosition.transform.position;
+		Vector3 groundPosition = truckGroundPosition.transform.position;
+		Vector3 backPosition = truckBackPosition.transform.position;
+		Vector3 cornerPosition = truckCornerPosition.transform.position;
+		Vector3 ladderBasketPosition = truckLadderBasketPosition.transform.position;
+		characterContainer.transform.position = startPosition;
 		spineCharacterController.SetState(CharacterSpineController.State.StandMask, CharacterSpineController.Direction.Left);
 		Sequence sequence = DOTween.Sequence();
-		sequence.Append(characterContainer.transform.DOMove(position2, 0.2f).SetEase(Ease.InOutCirc));
-		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Run, AnimationUtils.GetDirection(position2.x, position3.x)));
-		sequence.Append(characterContainer.transform.DOMove(position3, AnimationUtils.GetDuration(position2.x, position3.x, 10f, 0.2f)).SetEase(Ease.Linear));
+		sequence.Append(characterContainer.transform.DOMove(groundPosition, 0.2f).SetEase(Ease.InOutCirc));
+		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Run, AnimationUtils.GetDirection(groundPosition.x, backPosition.x)));
+		sequence.Append(characterContainer.transform.DOMove(backPosition, AnimationUtils.GetDuration(groundPosition.x, backPosition.x, 10f, 0.2f)).SetEase(Ease.Linear));
 		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Climb, CharacterSpineController.Direction.Left));
-		sequence.Append(characterContainer.transform.DOMove(position4, 1f).SetEase(Ease.Linear));
+		sequence.Append(characterContainer.transform.DOMove(cornerPosition, 1f).SetEase(Ease.Linear));
 		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.Walk, CharacterSpineController.Direction.Left));
-		sequence.Append(characterContainer.transform.DOMove(position5, 2f).SetEase(Ease.Linear));
+		sequence.Append(characterContainer.transform.DOMove(ladderBasketPosition, 2f).SetEase(Ease.Linear));
 		sequence.AppendCallback(GetSetSpineStateCallback(CharacterSpineController.State.LureLevel, CharacterSpineController.Direction.Left));
 		sequence.AppendInterval(1f);
 		sequence.AppendCallback(delegate
