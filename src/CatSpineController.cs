@@ -45,7 +45,7 @@ public class CatSpineController : MonoBehaviour
 
 		public void SetSkin(string skinId)
 		{
-			if (base.isActiveAndEnabled)
+			if (isActiveAndEnabled)
 			{
 				ActivateSkin(skinId);
 			}
@@ -68,32 +68,32 @@ public class CatSpineController : MonoBehaviour
 		{
 		case State.None:
 		case State.Stand:
-			skeletonAnimation.state.SetAnimation(0, "stand", true);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "stand", true);
 			break;
 		case State.StandIdle:
-			skeletonAnimation.state.SetAnimation(0, "stand-idle", true);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "stand-idle", true);
 			break;
 		case State.StandBlink:
-			skeletonAnimation.state.SetAnimation(0, "stand-blink", true);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "stand-blink", true);
 			break;
 		case State.Walk:
-			skeletonAnimation.state.SetAnimation(0, "walk", true);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "walk", true);
 			SetDirection(newDirection);
 			break;
 		case State.Run:
-			skeletonAnimation.state.SetAnimation(0, "run", true);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "run", true);
 			SetDirection(newDirection);
 			break;
 		case State.Jump:
-			skeletonAnimation.state.SetAnimation(0, "jump", false);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "jump", false);
 			SetDirection(newDirection);
 			break;
 		case State.Scared:
-			skeletonAnimation.state.SetAnimation(0, "scared", true);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "scared", true);
 			break;
 		case State.ScaredSpecial:
-			skeletonAnimation.state.SetAnimation(0, "scared-special", false);
-			skeletonAnimation.state.AddAnimation(0, "scared", true, 0f);
+			skeletonAnimation.state.SetAnimation(SPINE_DEFAULT_TRACK, "scared-special", false);
+			skeletonAnimation.state.AddAnimation(SPINE_DEFAULT_TRACK, "scared", true, 0f);
 			Singleton.Get<AudioService>().PlayEffect(AudioId.CatMewing);
 			break;
 		}
@@ -102,7 +102,7 @@ public class CatSpineController : MonoBehaviour
 
 	private void SetDirection(Direction newDirection)
 	{
-		if (newDirection != 0)
+		if (newDirection != Direction.None)
 		{
             skeletonAnimation.skeleton.FlipX = newDirection == Direction.Left;
 			direction = newDirection;

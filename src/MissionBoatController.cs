@@ -92,16 +92,16 @@ public class MissionBoatController : MonoBehaviour
 		{
 			_speedTween.Kill();
 		}
-		float num = 1.5f;
+		float speedChangeTime = CHANGE_SPEED_DURATION;
 		if (speed == Speed.Zero && wheelJoints[0].motor.motorSpeed != 0f)
 		{
-			float num2 = fastSpeed / wheelJoints[0].motor.motorSpeed;
-			num *= num2 * num2;
+			float factor = fastSpeed / wheelJoints[0].motor.motorSpeed;
+			speedChangeTime *= factor * factor;
 		}
 		_speedTween = DOTween.To(() => wheelJoints[0].motor.motorSpeed, delegate(float x)
 		{
 			SetMotorSpeed(x);
-		}, speedValue, num).SetEase(Ease.Linear);
+		}, speedValue, speedChangeTime).SetEase(Ease.Linear);
 		if (_cameraOffsetTween != null)
 		{
 			_cameraOffsetTween.Kill();
@@ -110,7 +110,7 @@ public class MissionBoatController : MonoBehaviour
 		_cameraOffsetTween = DOTween.To(() => objectFollower.offset.x, delegate(float x)
 		{
 			objectFollower.offset.x = x;
-		}, cameraOffsetX, 3f).SetEase(Ease.Linear);
+		}, cameraOffsetX, CHANGE_CAMERA_OFFSET_DURATION).SetEase(Ease.Linear);
 		waveMover.enabled = speed == Speed.Zero;
 		string animationName = "off";
 		if (speed == Speed.Fast)
@@ -134,8 +134,7 @@ public class MissionBoatController : MonoBehaviour
 
 	private void SetMotorSpeed(float speedValue)
 	{
-		WheelJoint2D[] array = wheelJoints;
-		foreach (WheelJoint2D wheelJoint2D in array)
+		foreach (WheelJoint2D wheelJoint2D in wheelJoints)
 		{
 			JointMotor2D motor = wheelJoint2D.motor;
 			motor.motorSpeed = speedValue;
