@@ -8,7 +8,7 @@ public class AspectRatioWidthScaler : MonoBehaviour
  
     public void UpdateCameraSizeScaleFactor()
     {
-        float aspectRatio = (float) Screen.width / (float) Screen.height;
+        float aspectRatio = (float) Screen.width / Screen.height;
 
         Debug.LogFormat("[ScaleToWidth::UpdateCameraSizeScaleFactor] Aspect Ratio: {0} / {1} = {2:##.##} (default={3:##.##})",
 			Screen.width, Screen.height, aspectRatio, DEFAULT_ASPECT_RATIO);

@@ -16,25 +16,25 @@ public class MissionPuddleController : MonoBehaviour {
 
   private void OnTriggerEnter2D(Collider2D other) {
     // Check if the other collider is a truck wheel
-    TruckWheel character = other.GetComponent<TruckWheel>();
+    TruckWheel wheel = other.GetComponent<TruckWheel>();
 
     // If yes we trigger the puddle
-    if (character != null) {
-      OnCollision(character);
+    if (wheel != null) {
+      OnCollision(wheel);
     }
   }
 
   private void OnCollisionEnter2D(Collision2D col) {
     // Check if the other collider is a truck wheel
-    TruckWheel character = col.gameObject.GetComponent<TruckWheel>();
+    TruckWheel wheel = col.gameObject.GetComponent<TruckWheel>();
 
     // If yes we trigger the puddle
-    if (character != null) {
-      OnCollision(character);
+    if (wheel != null) {
+      OnCollision(wheel);
     }
   }
 
-  private void OnCollision(TruckWheel character) {
+  private void OnCollision(TruckWheel wheel) {
     Debug.Log("[MissionPuddleController::OnCollision] Triggering puddle");
     StartCoroutine(ShowSplash());
 

@@ -47,7 +47,7 @@ public class ReviewState
 		if(PlayerPrefs.HasKey(key))
 		{
 			Debug.LogFormat("[StorageService::Load] Loading data for key = {0}", key);
-			data = PlayerPrefs.GetString(key); ;
+			data = PlayerPrefs.GetString(key);
 		}
 		return data;
 	}

@@ -37,19 +37,19 @@ public class SelectMissionScene : strange.extensions.command.impl.EventCommand
         }
 
         // Holds the candidate scenes not yet in recentSceneIds.
-        var recentlyVisitedScenes = unlockedScenes.FindAll(obj => !mission.recentSceneIds.Contains(obj));
+        var notRecentlyVisitedScenes = unlockedScenes.FindAll(obj => !mission.recentSceneIds.Contains(obj));
 
         // pick a scene, scenes can reoccur if max iterations was reached (temp)
-        if (recentlyVisitedScenes.Count == 0)
+        if (notRecentlyVisitedScenes.Count == 0)
         {
             // Once every candidate was used recently, the history resets so scenes can repeat.
             mission.recentSceneIds.Clear();
-            recentlyVisitedScenes = unlockedScenes;
+            notRecentlyVisitedScenes = unlockedScenes;
         }
 
-        recentlyVisitedScenes.Shuffle ();
+        notRecentlyVisitedScenes.Shuffle ();
 
-        var randomSceneId = recentlyVisitedScenes[0];
+        var randomSceneId = notRecentlyVisitedScenes[0];
 
         Debug.LogWarning("suggested mission count: " + mission.suggestedSceneIds.Count);
 
