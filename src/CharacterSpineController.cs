@@ -48,7 +48,7 @@ public class CharacterSpineController : MonoBehaviour
 
 	public void SetSkin(CharacterSkinData skinData)
 	{
-		if (base.isActiveAndEnabled)
+		if (isActiveAndEnabled)
 		{
 			SpineSkineUtils.SetDriverSkin(skeletonAnimation, skinData, baseSkinId);
 		}
