@@ -9,7 +9,6 @@ public class SimpleSlider: MonoBehaviour
 	public float barHeight;
 	float _min;
 	float _val;
-	float range = 1f;
 	float _max = 1f;
 
 	public float min
@@ -52,15 +51,10 @@ public class SimpleSlider: MonoBehaviour
 		}
 	}
 
-	void Start()
-	{
-		range = max - min;
-	}
-
 	void UpdateImages()
 	{
 		// Example: barHeight 100, min 0, max 1, val 0.25 puts the mask at y = -75.
-		range = max - min;
+		float range = max - min;
 		float barY = -barHeight + (barHeight * ((val - min) / range));
 		mask.transform.DOLocalMoveY(barY, 0.5f).SetEase(Ease.OutSine);
 	}
