@@ -87,7 +87,6 @@ public class GoogleSpreadsheetConnector
 		{
 			currentStatus = "Connection error: Incorrect Password.";
 			UnityEngine.Debug.LogError(currentStatus);
-			updating = false;
 
 			return;
 		}
@@ -101,13 +100,11 @@ public class GoogleSpreadsheetConnector
 			currentStatus = "Data error: could not parse retrieved data as json.";
 			UnityEngine.Debug.LogError (currentStatus);
 			UnityEngine.Debug.LogFormat ("{0}", response);
-			updating = false;
 
 			return;
 		}
 
 		currentStatus = "Data Successfully Retrieved!";
-		updating = false;
 	}
 
 	public bool MyRemoteCertificateValidationCallback(System.Object sender,
