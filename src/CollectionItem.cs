@@ -40,19 +40,17 @@ public class CollectionItem: MonoBehaviour
 			gameObject.GetComponent<Toggle>().isOn = value;
 			// The toggle is never left interactive, so only code changes its state.
 			gameObject.GetComponent<Toggle>().interactable = false;
+			ColorBlock colors = gameObject.GetComponent<Toggle>().colors;
 			if (!_isActive)
 			{
-				ColorBlock colors = gameObject.GetComponent<Toggle>().colors;
 				// Non-interactive toggles show disabledColor, so the dimming colour goes there.
 				colors.disabledColor = new Color(0f, 0f, 0f, 0.75f);
-				gameObject.GetComponent<Toggle>().colors = colors;
 			}
 			else
 			{
-				ColorBlock colors = gameObject.GetComponent<Toggle>().colors;
 				colors.disabledColor = Color.white;
-				gameObject.GetComponent<Toggle>().colors = colors;
 			}
+			gameObject.GetComponent<Toggle>().colors = colors;
 		}
 	}
 
